@@ -84,6 +84,7 @@ namespace UnityEngine
 				double x = Math.Asin(sx), y, z;
 				if (Math.Abs(sx) > 0.99999)
 				{
+					x = Math.Sign(sx) * Math.PI / 2.0;
 					z = 0.0;
 					y = Math.Atan2(-ax.Z, ax.X);
 				}
@@ -99,7 +100,7 @@ namespace UnityEngine
 		private static float Degrees(double radians)
 		{
 			double d = radians * 180.0 / Math.PI % 360.0;
-			return (float)(d < 0.0 ? d + 360.0 : d);
+			return (float)(d < 0.0 ? d + 360.0 : d + 0.0);
 		}
 	}
 
