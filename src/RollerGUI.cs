@@ -177,15 +177,11 @@ public class RollerGUI : MonoBehaviour
 
     private void NextBackground()
     {
-        BackgroundOptions bop = GetBackgroundOptions();
-        bop.SetNextMaterial();
-
         GameObject backOptionsObj = GameObject.Find("Background");
         if (backOptionsObj != null)
         {
             BackgroundOptions bop2 = (BackgroundOptions)backOptionsObj.GetComponent(typeof(BackgroundOptions));
-            // SetNextMaterial runs a second time here, and only this second index is saved to
-            // PlayerPrefs for later launches.
+            // The new index is saved to PlayerPrefs for later launches.
             backgroundIdx = bop2.SetNextMaterial();
             PlayerPrefs.SetInt(KEY_BACKGROUND, backgroundIdx);
         }
@@ -396,6 +392,31 @@ public class RollerGUI : MonoBehaviour
             TurnDieSoundOnOff(soundOn);
 
         }//else nothings selected for die creation
+    }
+
+
+    void Start()
+    {
+        basicButtons = new string[] { "THROW", "OPTIONS" };
+        continueCancelButtons = new string[] { "CONTINUE", "CANCEL" };
+        buttonArrangement = CreateCalculatorArrangement();
+        rearrangedTextures = ArrangeTextures(buttonArrangement, calculatorButtonTextures);
+
+        optionButtonContent = new GUIContent[optionButtonTextures.Length];
+        for (int i = 0; i < optionButtonTextures.Length; i++)
+        {
+            optionButtonContent[i] = new GUIContent(optionButtonTextures[i]);
+        }
+
+        // The options and confirm windows share one rect; the add dice window holds the title,
+        // the typed dice and the 3x4 keypad.
+        resultsLabelRect = new Rect(10, 10, Screen.width - 20, 30);
+        optionsWindowRect = ClampWindow(CenterRect(200, 90));
+        addDiceWindowRect = ClampWindow(CenterRect(200, 210));
+
+        PrecalculateDiceMessage();
+        // -1 when nothing is saved yet, which FixedUpdate reads as the first time in.
+        backgroundIdx = PlayerPrefs.GetInt(KEY_BACKGROUND, -1);
     }
 
 
