@@ -49,14 +49,16 @@ namespace UnityEngine
 		/// <summary>The controls drawn in the last frame, in drawing order.</summary>
 		public static readonly List<Drawn> drawn = new List<Drawn>();
 		private static readonly Stack<Rect> groups = new Stack<Rect>();
+		private static bool clickUsed;
 
 		internal static void Begin()
 		{
 			drawn.Clear();
 			groups.Clear();
+			clickUsed = false;
 		}
 
-		/// <summary>Records a control and tells whether this frame's click fell inside it.</summary>
+		/// <summary>Records a control and tells whether this frame's click fell inside it; the first control to get the click uses it up.</summary>
 		internal static bool Draw(string kind, Rect rect, string content)
 		{
 			foreach (Rect group in groups)
@@ -65,7 +67,9 @@ namespace UnityEngine
 				rect.y += group.y;
 			}
 			drawn.Add(new Drawn { kind = kind, rect = rect, content = content });
-			return Input.mousePressed && rect.Contains(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			bool clicked = kind != "Box" && kind != "Label" && !clickUsed && Input.mousePressed && rect.Contains(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			clickUsed |= clicked;
+			return clicked;
 		}
 
 		internal static string Name(Texture texture) { return texture == null ? string.Empty : texture.name; }
