@@ -85,7 +85,8 @@ public static class Player
 		die.MaxFace = faces;
 		die.startingFace = startingFace;
 		die.availableMaterials = colours.Select(c => new Material { name = c }).ToArray();
-		die.effectOnMaxRoll = new GameObject("MaxRollEffect", false).transform;
+		// Tagged so that removing all dice takes their effects too.
+		die.effectOnMaxRoll = new GameObject("MaxRollEffect", false) { tag = "DieAttached" }.transform;
 		return die;
 	}
 

@@ -170,6 +170,6 @@ namespace UnityEngine
 
 		internal bool Contains(float px, float py) { return px >= this.x && px < this.x + this.width && py >= this.y && py < this.y + this.height; }
 
-		public override string ToString() { return string.Format("({0}, {1}, {2}x{3})", this.x, this.y, this.width, this.height); }
+		public override string ToString() { return string.Format("({0:0.#}, {1:0.#}, {2:0.#}x{3:0.#})", this.x, this.y, this.width, this.height); }
 	}
 }
