@@ -65,6 +65,7 @@ public class DiceTests
 		Vector3 target = Camera.main.ScreenToWorldPoint(new Vector3(200f, 480f - 300f, 0f));
 		Assert.Equal(target.x, die.transform.position.x, 3);
 		Assert.Equal(target.z, die.transform.position.z, 3);
+		// The limits: half the top-right corner's world point, widened by 1 on x and 2 on z.
 		Player.Do("drag 200 300 319 1");
 		Assert.Equal(5f / 3f + 1f, die.transform.position.x, 3);
 		Assert.Equal(4.5f, die.transform.position.z, 3);

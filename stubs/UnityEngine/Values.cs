@@ -147,9 +147,6 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
 		public float a;
 	}
 
