@@ -177,12 +177,13 @@ public class DieController : MonoBehaviour
 		this.cachedFace = -1;
 		if (this.justStarted)
 		{
-			// Scatters the die within 2 units of its parent on the horizontal plane, which needs a
-			// parent transform.
+			// On its first spawn only, scatters the die within 2 units of its parent on the
+			// horizontal plane, which needs a parent transform.
 			Vector3 vector = UnityEngine.Random.insideUnitCircle * (float)DieController.spawnRadius;
 			vector.z = vector.y;
 			vector.y = 0f;
 			base.transform.position = base.transform.parent.position + vector;
+			this.justStarted = false;
 		}
 		Vector3 a = UnityEngine.Random.insideUnitSphere;
 		// The upward part of the throw is never negative.
@@ -240,8 +241,8 @@ public class DieController : MonoBehaviour
 
 	private void OnCollisionStay(Collision collision)
 	{
-		// Comparing instance ids limits which die of a touching pair applies the push.
-		if (collision.gameObject.tag == "Die" && base.GetInstanceID() < collision.transform.GetInstanceID())
+		// Comparing the two dice's transform ids makes one die of a touching pair apply the push.
+		if (collision.gameObject.tag == "Die" && base.transform.GetInstanceID() < collision.transform.GetInstanceID())
 		{
 			Vector3 vector = collision.contacts[0].normal * (float)DieController.repelForceStrength;
 			base.transform.rigidbody.AddForceAtPosition(vector, collision.contacts[0].point);
