@@ -9,6 +9,7 @@ public class RollerGUI : MonoBehaviour
 
     private int backgroundIdx;
     private bool ShowingSplashScreen = true;
+    private bool splashClicked = false; //A click seen in Update, kept for the next FixedUpdate
     public Color windowTint;
 
     public GUISkin optionsDialogSkin;
@@ -422,11 +423,11 @@ public class RollerGUI : MonoBehaviour
 
     void FixedUpdate()
     {
-        // The first left click leaves the splash screen and throws three six-sided dice. This is
-        // checked in FixedUpdate, so a click can be missed on a frame when no physics step runs.
+        // The first left click leaves the splash screen and throws three six-sided dice. Update
+        // keeps the click for a frame when no physics step runs.
         if (ShowingSplashScreen)
         {
-            if (Input.GetMouseButtonDown(0))
+            if (Input.GetMouseButtonDown(0) || splashClicked)
             {
                 ShowingSplashScreen = false;
                 // -1 marks that no background has been chosen yet, and a random one is picked.
@@ -448,6 +449,11 @@ public class RollerGUI : MonoBehaviour
 
     void Update()
     {
+        if (Input.GetMouseButtonDown(0))
+        {
+            splashClicked = true;
+        }
+
         // Whenever the game goes fullscreen, it is forced back to a 320 by 480 window.
         if (Screen.fullScreen == true)
         { //Set to a fake fullscreen instead of real fullscreen.
