@@ -45,15 +45,15 @@ public class BackgroundOptions : MonoBehaviour
 	private Material GetMaterialPos(int offset)
 	{
 		Material result = null;
-		int num = this.backgroundMaterials.Length - 1;
-		if (num >= 0)
+		int lastIndex = this.backgroundMaterials.Length - 1;
+		if (lastIndex >= 0)
 		{
 			this.lastMaterial += offset;
 			if (this.lastMaterial < 0)
 			{
-				this.lastMaterial = num;
+				this.lastMaterial = lastIndex;
 			}
-			else if (this.lastMaterial > num)
+			else if (this.lastMaterial > lastIndex)
 			{
 				this.lastMaterial = 0;
 			}

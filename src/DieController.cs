@@ -69,13 +69,12 @@ public class DieController : MonoBehaviour
 
 	public void Awake()
 	{
-		Vector3 vector = new Vector3((float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height, 0f);
-		this.screenAreaLimits = Camera.main.ScreenToWorldPoint(vector);
+		this.screenAreaLimits = Camera.main.ScreenToWorldPoint(new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 0f));
 		// Drag limits are half the world point of the top-right screen corner, widened by 1 on x
 		// and 2 on z, and applied on both sides of the origin.
 		this.screenAreaLimits /= 2f;
-		this.screenAreaLimits.x = this.screenAreaLimits.x + 1f;
-		this.screenAreaLimits.z = this.screenAreaLimits.z + 2f;
+		this.screenAreaLimits.x += 1f;
+		this.screenAreaLimits.z += 2f;
 	}
 
 	public int UpFace
@@ -87,26 +86,26 @@ public class DieController : MonoBehaviour
 			{
 				if (this.cachedFace == -1)
 				{
-					int num = this.CalculateUpFace();
-					if (num == -1)
+					int face = this.CalculateUpFace();
+					if (face == -1)
 					{
 						if (this.CorrectAskew)
 						{
 							// No face is within the margin, so nudge the die to make it settle
 							// again. The cache stays -1 and is retried on the next read.
 							base.transform.Rotate(UnityEngine.Random.insideUnitSphere * 15f);
-							base.transform.rigidbody.AddForce((float)DieController.correctionForceStrength * UnityEngine.Random.insideUnitCircle);
+							base.transform.rigidbody.AddForce(DieController.correctionForceStrength * UnityEngine.Random.insideUnitCircle);
 						}
 					}
 					else
 					{
 						// For example, index 3 with startingFace 1 and faceMultiplier 10 gives
 						// (3+1)*10 = 40.
-						num += this.startingFace;
-						num *= this.faceMultiplier;
+						face += this.startingFace;
+						face *= this.faceMultiplier;
 					}
-					num = this.TranslateFace(num);
-					this.cachedFace = num;
+					face = this.TranslateFace(face);
+					this.cachedFace = face;
 				}
 			}
 			else
@@ -124,17 +123,16 @@ public class DieController : MonoBehaviour
 
 	public void ChangeMaterial(int materialIdx)
 	{
-		int num = this.availableMaterials.Length - 1;
-		if (materialIdx >= 0 && num >= 0)
+		int lastIndex = this.availableMaterials.Length - 1;
+		if (materialIdx >= 0 && lastIndex >= 0)
 		{
-			if (materialIdx > num)
+			if (materialIdx > lastIndex)
 			{
 				// An index past the end picks a random material. A negative index or an empty
 				// array changes nothing.
-				materialIdx = UnityEngine.Random.Range(0, num + 1);
+				materialIdx = UnityEngine.Random.Range(0, lastIndex + 1);
 			}
-			Material renderer = this.availableMaterials[materialIdx];
-			base.transform.renderer.material = renderer;
+			base.transform.renderer.material = this.availableMaterials[materialIdx];
 		}
 	}
 
@@ -179,21 +177,19 @@ public class DieController : MonoBehaviour
 		{
 			// On its first spawn only, scatters the die within 2 units of its parent on the
 			// horizontal plane, which needs a parent transform.
-			Vector3 vector = UnityEngine.Random.insideUnitCircle * (float)DieController.spawnRadius;
-			vector.z = vector.y;
-			vector.y = 0f;
-			base.transform.position = base.transform.parent.position + vector;
+			Vector3 offset = UnityEngine.Random.insideUnitCircle * DieController.spawnRadius;
+			offset.z = offset.y;
+			offset.y = 0f;
+			base.transform.position = base.transform.parent.position + offset;
 			this.justStarted = false;
 		}
-		Vector3 a = UnityEngine.Random.insideUnitSphere;
+		Vector3 throwForce = UnityEngine.Random.insideUnitSphere;
 		// The upward part of the throw is never negative.
-		a.y = Mathf.Abs(a.y);
-		a *= (float)DieController.force;
-		Vector3 vector2 = UnityEngine.Random.insideUnitSphere * 360f;
-		base.transform.eulerAngles = vector2;
-		Vector3 position = UnityEngine.Random.insideUnitSphere;
+		throwForce.y = Mathf.Abs(throwForce.y);
+		throwForce *= DieController.force;
+		base.transform.eulerAngles = UnityEngine.Random.insideUnitSphere * 360f;
 		// Pushing away from the centre of mass adds spin as well as force.
-		base.transform.rigidbody.AddForceAtPosition(a, position);
+		base.transform.rigidbody.AddForceAtPosition(throwForce, UnityEngine.Random.insideUnitSphere);
 	}
 
 	protected virtual int TranslateFace(int face)
@@ -217,10 +213,7 @@ public class DieController : MonoBehaviour
 		eulerAngles = DieController.RoundVector(eulerAngles, 360f);
 		for (int i = 0; i < this.FaceCoordinates.Length && result == -1; i++)
 		{
-			Vector3 vector = this.FaceCoordinates[i];
-			Vector3 a = vector - eulerAngles;
-			float magnitude = a.magnitude;
-			if (magnitude < this.AcceptableMargin)
+			if ((this.FaceCoordinates[i] - eulerAngles).magnitude < this.AcceptableMargin)
 			{
 				result = i;
 			}
@@ -233,8 +226,7 @@ public class DieController : MonoBehaviour
 		if (base.transform.audio != null && base.transform.audio.enabled && !base.transform.audio.isPlaying)
 		{
 			// Volume scales with speed. At 10 units/s it is 0.5, and 20 units/s gives full volume.
-			float time = base.transform.rigidbody.velocity.magnitude / 20f;
-			base.transform.audio.volume = time;
+			base.transform.audio.volume = base.transform.rigidbody.velocity.magnitude / 20f;
 			base.transform.audio.Play();
 		}
 	}
@@ -244,8 +236,8 @@ public class DieController : MonoBehaviour
 		// Comparing the two dice's transform ids makes one die of a touching pair apply the push.
 		if (collision.gameObject.tag == "Die" && base.transform.GetInstanceID() < collision.transform.GetInstanceID())
 		{
-			Vector3 vector = collision.contacts[0].normal * (float)DieController.repelForceStrength;
-			base.transform.rigidbody.AddForceAtPosition(vector, collision.contacts[0].point);
+			Vector3 repelForce = collision.contacts[0].normal * DieController.repelForceStrength;
+			base.transform.rigidbody.AddForceAtPosition(repelForce, collision.contacts[0].point);
 		}
 	}
 
@@ -259,11 +251,11 @@ public class DieController : MonoBehaviour
 
 	private void OnMouseDrag()
 	{
-		Vector3 a = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		a.y = base.transform.position.y;
-		a.x = Mathf.Clamp(a.x, -this.screenAreaLimits.x, this.screenAreaLimits.x);
-		a.z = Mathf.Clamp(a.z, -this.screenAreaLimits.z, this.screenAreaLimits.z);
-		base.transform.position = a;
+		Vector3 dragPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		dragPoint.y = base.transform.position.y;
+		dragPoint.x = Mathf.Clamp(dragPoint.x, -this.screenAreaLimits.x, this.screenAreaLimits.x);
+		dragPoint.z = Mathf.Clamp(dragPoint.z, -this.screenAreaLimits.z, this.screenAreaLimits.z);
+		base.transform.position = dragPoint;
 	}
 
 	protected static Vector3 RoundVector(Vector3 vec)
@@ -281,8 +273,8 @@ public class DieController : MonoBehaviour
 		for (int i = 0; i <= 2; i++)
 		{
 			result[i] = Mathf.Round(vec[i]);
-			double num = (double)zeroDegrees * 0.01;
-			if (Mathf.Abs(result[i] - zeroDegrees) < num)
+			double tolerance = zeroDegrees * 0.01;
+			if (Mathf.Abs(result[i] - zeroDegrees) < tolerance)
 			{
 				result[i] = zeroDegrees;
 			}
