@@ -160,19 +160,19 @@ public class RollerGUI : MonoBehaviour
     private BackgroundOptions GetBackgroundOptions()
     {
         GameObject backOptionsObj = GameObject.Find("Background");
-        BackgroundOptions bop = null;
+        BackgroundOptions backgroundOptions = null;
         if (backOptionsObj != null)
         {
-            bop = (BackgroundOptions)backOptionsObj.GetComponent(typeof(BackgroundOptions));
+            backgroundOptions = (BackgroundOptions)backOptionsObj.GetComponent(typeof(BackgroundOptions));
         }
-        return bop;
+        return backgroundOptions;
     }
 
 
     private void RandomizeBackground()
     {
-        BackgroundOptions bop = GetBackgroundOptions();
-        bop.SetRandomMaterial();
+        BackgroundOptions backgroundOptions = GetBackgroundOptions();
+        backgroundOptions.SetRandomMaterial();
     }
 
 
@@ -181,9 +181,9 @@ public class RollerGUI : MonoBehaviour
         GameObject backOptionsObj = GameObject.Find("Background");
         if (backOptionsObj != null)
         {
-            BackgroundOptions bop2 = (BackgroundOptions)backOptionsObj.GetComponent(typeof(BackgroundOptions));
+            BackgroundOptions backgroundOptions = (BackgroundOptions)backOptionsObj.GetComponent(typeof(BackgroundOptions));
             // The new index is saved to PlayerPrefs for later launches.
-            backgroundIdx = bop2.SetNextMaterial();
+            backgroundIdx = backgroundOptions.SetNextMaterial();
             PlayerPrefs.SetInt(KEY_BACKGROUND, backgroundIdx);
         }
     }
@@ -238,8 +238,7 @@ public class RollerGUI : MonoBehaviour
 
     private int TranslateButtonIndex(int index, int[] arrangement)
     {
-        int newIndex = arrangement[index];
-        return newIndex;
+        return arrangement[index];
     }
 
  
@@ -280,20 +279,18 @@ public class RollerGUI : MonoBehaviour
     {
         // Integer division, so an odd leftover width or height leaves the extra pixel on the right
         // or bottom.
-        Rect centeredRect = new Rect((Screen.width - width) / 2, (Screen.height - height) / 2, width, height);
-        return centeredRect;
+        return new Rect((Screen.width - width) / 2, (Screen.height - height) / 2, width, height);
     }
 
 
     private Rect ClampWindow(Rect windowRect)
     {
-        Rect clampRect = windowRect;
         // If the window is larger than the screen, the upper bound falls below 0 and Mathf.Clamp
         // returns that negative bound.
-        clampRect.x = Mathf.Clamp(clampRect.x, 0, Screen.width - clampRect.width);
-        clampRect.y = Mathf.Clamp(clampRect.y, 0, Screen.height - clampRect.height);
+        windowRect.x = Mathf.Clamp(windowRect.x, 0, Screen.width - windowRect.width);
+        windowRect.y = Mathf.Clamp(windowRect.y, 0, Screen.height - windowRect.height);
 
-        return clampRect;
+        return windowRect;
     }
 
 
